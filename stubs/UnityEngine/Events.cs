@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.Events: a list of listeners called in order.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        private readonly List<UnityAction> _listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) => _listeners.Add(call);
+        public void RemoveListener(UnityAction call) => _listeners.Remove(call);
+
+        public void Invoke()
+        {
+            foreach (var listener in _listeners.ToArray())
+                listener();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Engine state is static: each test starts from a fresh load of the Menu, or of the level it
+    /// names, and tests run one at a time.
+    /// </summary>
+    public abstract class GameTest
+    {
+        protected GameTest()
+        {
+            Host.Boot();
+        }
+
+        protected static void Load(string sceneName) => Host.Load(sceneName);
+
+        protected static void Run(params string[] commands)
+        {
+            foreach (var command in commands)
+                Host.Execute(command);
+        }
+
+        protected static GameObject Find(string name) => Host.Find(name);
+
+        protected static T Get<T>(string name) => Find(name).GetComponent<T>();
+    }
+}
