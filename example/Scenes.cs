@@ -51,7 +51,7 @@ namespace Example
             var player = Make("Player", 0, 0, "Player");
             var punch = Add<BoxCollider2D>(Make("Punch", 0, 0, "melee attack", player));
             Add<Rigidbody2D>(player);
-            Add<Animator>(player);
+            Add<Animator>(player).AddEvent("attack", true, 0.3f, "cancelAnimation");
             Box(player, 1, 1, false);
             Add<PlayerInput>(player, "input", _gameInput);
             Add<PlayerController>(player, "targetScale", Vector3.zero, "destroyParticles", _explosion);

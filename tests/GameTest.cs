@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -23,6 +25,25 @@ namespace Tests
         {
             foreach (var command in commands)
                 Host.Execute(command);
+        }
+
+        /// <summary>
+        /// What the game printed while the commands ran.
+        /// </summary>
+        protected static string Output(params string[] commands)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                Run(commands);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
         }
 
         protected static GameObject Find(string name) => Host.Find(name);

@@ -1,7 +1,9 @@
 // Stand-in for the Unity components that the game's scripts call: SpriteRenderer, AudioSource,
 // AudioClip, ParticleSystem and Animator. They hold what they would show or play, for the host to
 // print; nothing renders or sounds.
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -64,6 +66,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
+        private readonly List<(string Parameter, object Value, float Delay, string Method)> _events =
+            new List<(string, object, float, string)>();
 
         /// <summary>
         /// The parameters by name, for the host to read.
@@ -81,9 +85,26 @@ namespace UnityEngine
         public void SetFloat(int id, float value) => Set(Names[id], value);
         public void SetInteger(string name, int value) => Set(name, value);
 
+        /// <summary>
+        /// Stands for an event in a clip: calls the method on this object delay seconds after the
+        /// parameter changes to the value. Set by the host.
+        /// </summary>
+        public void AddEvent(string parameter, object value, float delay, string method) =>
+            _events.Add((parameter, value, delay, method));
+
         private void Set(string name, object value)
         {
+            var changed = !Equals(Parameters.GetValueOrDefault(name), value);
             Parameters[name] = value;
+            foreach (var e in _events.Where(e => changed && e.Parameter == name && Equals(e.Value, value)))
+                Engine.StartCoroutine(this, Fire(e.Delay, e.Method));
+        }
+
+        private IEnumerator Fire(float delay, string method)
+        {
+            for (var time = 0f; time < delay; time += Time.deltaTime)
+                yield return null;
+            Engine.SendToObject(gameObject, method);
         }
     }
 }

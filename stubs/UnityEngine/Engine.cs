@@ -23,7 +23,7 @@ namespace UnityEngine
         /// </summary>
         public static void RunFrame()
         {
-            foreach (var behaviour in Behaviours().Where(b => !b.Started))
+            foreach (var behaviour in Active<MonoBehaviour>().Where(b => !b.Started))
             {
                 behaviour.Started = true;
                 Send(behaviour, "Start");
@@ -113,12 +113,12 @@ namespace UnityEngine
             }
         }
 
-        private static List<MonoBehaviour> Behaviours() =>
-            Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.Components.OfType<MonoBehaviour>()).ToList();
+        internal static List<T> Active<T>() =>
+            Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.Components.OfType<T>()).ToList();
 
         private static void Broadcast(string message)
         {
-            foreach (var behaviour in Behaviours())
+            foreach (var behaviour in Active<MonoBehaviour>())
             {
                 if (behaviour.Started && behaviour.gameObject.activeInHierarchy)
                     Send(behaviour, message);
