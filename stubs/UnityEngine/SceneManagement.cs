@@ -2,6 +2,7 @@
 // the host builds each one in sceneLoaded. A load happens at the end of a frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -42,25 +43,32 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneLoaded;
 
         private static Scene _activeScene = new Scene { buildIndex = -1 };
-        private static AsyncOperation _pending;
+        private static readonly List<AsyncOperation> Pending = new List<AsyncOperation>();
 
         public static Scene GetActiveScene() => _activeScene;
 
         public static void LoadScene(string sceneName) =>
-            _pending = new AsyncOperation(ScenesInBuild.IndexOf(sceneName)) { allowSceneActivation = true };
+            Pending.Add(new AsyncOperation(ScenesInBuild.IndexOf(sceneName)) { allowSceneActivation = true });
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => _pending = new AsyncOperation(sceneBuildIndex);
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        {
+            Pending.Add(new AsyncOperation(sceneBuildIndex));
+            return Pending[^1];
+        }
 
+        /// <summary>
+        /// Loads, in the order asked, every scene whose activation is allowed; the others wait.
+        /// </summary>
         internal static void LoadPending()
         {
-            var operation = _pending;
-            if (operation == null || !operation.allowSceneActivation)
-                return;
-            _pending = null;
-            Engine.Unload();
-            _activeScene = new Scene { name = ScenesInBuild[operation.Index], buildIndex = operation.Index };
-            operation.isDone = true;
-            sceneLoaded?.Invoke(_activeScene);
+            foreach (var operation in Pending.Where(o => o.allowSceneActivation).ToArray())
+            {
+                Pending.Remove(operation);
+                Engine.Unload();
+                _activeScene = new Scene { name = ScenesInBuild[operation.Index], buildIndex = operation.Index };
+                operation.isDone = true;
+                sceneLoaded?.Invoke(_activeScene);
+            }
         }
     }
 }
