@@ -76,7 +76,7 @@ namespace Example
             var hunter = Box(Make("Hunter", -9, 0, "Enemies"), 1, 1, false);
             Add<Rigidbody2D>(hunter);
             Add<SpriteRenderer>(hunter);
-            Add<Animator>(hunter);
+            Add<Animator>(hunter).AddEvent("state", 1, 0.5f, "FinishPreparation");
             Add<Hunter>(hunter, "_initialDirection", 3, "distance", 5f, "jumpSpeed", 8f, "audioManager", Add<AudioSource>(hunter),
                 "heatcrab", new AudioClip { name = "heatcrab" }, "particleDestroyEffect", _explosion);
 
