@@ -1,3 +1,4 @@
+using System;
 using Core.Input;
 using UnityEngine;
 using Utils;
@@ -38,9 +39,10 @@ namespace Tests
         [Fact]
         public void AttackShowsThePunchAheadThenHidesIt()
         {
+            Load("Level1");
             Run("move 0 1", "wait 1", "move 0 0", "wait 1");
             Assert.Null(Find("Punch"));
-            Assert.Contains("attack", Output("attack"));
+            Assert.Equal("attack" + Environment.NewLine, Output("attack"));
             var punch = Find("Punch").GetComponent<BoxCollider2D>();
             Assert.Equal(PlayerPosition + Vector2.up, (Vector2)punch.transform.position);
             Assert.Equal(new Vector2(0.5f, 1), punch.size);

@@ -40,6 +40,14 @@ namespace Player
             _attackDurationTimer?.Update();
         }
 
+        /// <summary>
+        /// The shared GameInput outlives this player, so the handler added in Start must go with it.
+        /// </summary>
+        private void OnDestroy()
+        {
+            _controller.Input.RemoveOnAttackButton(Attack);
+        }
+
         private void Attack(InputAction.CallbackContext ctx)
         {
             if (_attackDurationTimer == null)

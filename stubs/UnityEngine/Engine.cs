@@ -148,6 +148,8 @@ namespace UnityEngine
                 return;
             if (gameObject.activeInHierarchy)
                 Activate(gameObject, false);
+            foreach (var behaviour in gameObject.Components.OfType<MonoBehaviour>().Where(b => b.Awoken))
+                Send(behaviour, "OnDestroy");
             gameObject.Destroyed = true;
             Objects.Remove(gameObject);
             for (var i = 0; i < gameObject.transform.childCount; i++)

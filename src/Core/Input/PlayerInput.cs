@@ -48,6 +48,10 @@ namespace Core.Input
         {
             input.RegisterAttackAction(action, ActionStates.Started);
         }
+        public void RemoveOnAttackButton(System.Action<InputAction.CallbackContext> action)
+        {
+            input.RemoveAttackAction(action, ActionStates.Started);
+        }
         public void EnableInput()
         {
             input.EnableExplorationInput();

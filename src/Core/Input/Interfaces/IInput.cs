@@ -15,6 +15,7 @@ namespace Core.Input.Interfaces
         bool InvertedControl { get; }
         void InvertDirection(float duration);
         void RegisterOnAttackButton(Action<InputAction.CallbackContext> action);
+        void RemoveOnAttackButton(Action<InputAction.CallbackContext> action);
         void EnableInput();
         void DisableInput();
     }
