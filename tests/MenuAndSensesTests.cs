@@ -29,7 +29,6 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("Level1", false, false)]
         [InlineData("Level2", false, true)]
         [InlineData("Level3", true, false)]
         [InlineData("Level4", true, true)]

@@ -96,8 +96,8 @@ namespace UnityEngine
         {
             var changed = !Equals(Parameters.GetValueOrDefault(name), value);
             Parameters[name] = value;
-            foreach (var e in _events.Where(e => changed && e.Parameter == name && Equals(e.Value, value)))
-                Engine.StartCoroutine(this, Fire(e.Delay, e.Method));
+            foreach (var clipEvent in _events.Where(e => changed && e.Parameter == name && Equals(e.Value, value)))
+                Engine.StartCoroutine(this, Fire(clipEvent.Delay, clipEvent.Method));
         }
 
         private IEnumerator Fire(float delay, string method)

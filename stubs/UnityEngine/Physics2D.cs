@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+
 namespace UnityEngine
 {
     public enum ForceMode2D
@@ -47,6 +48,8 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        private static HashSet<(BoxCollider2D, BoxCollider2D)> _contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+
         /// <summary>
         /// The nearest box on the mask's layers that the ray meets within distance.
         /// </summary>
@@ -62,11 +65,9 @@ namespace UnityEngine
             return nearest;
         }
 
-        private static HashSet<(BoxCollider2D, BoxCollider2D)> _contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-
         /// <summary>
-        /// Moves the bodies, then tells the objects of each overlapping pair with a body and a
-        /// trigger of the other's collider: Enter on the first step, Stay after, Exit when they part.
+        /// Moves the bodies, then tells the objects of each overlapping pair with a body of the
+        /// other's collider: Enter on the first step, Stay after, Exit when they part.
         /// </summary>
         internal static void Step()
         {
