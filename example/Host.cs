@@ -70,8 +70,6 @@ namespace Example
             Console.Error.WriteLine($"can't read: {line}");
         }
 
-        public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-
         private static bool TryRead(string word, out float value) =>
             float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 

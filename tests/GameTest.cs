@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -46,7 +47,7 @@ namespace Tests
             return output.ToString();
         }
 
-        protected static GameObject Find(string name) => Host.Find(name);
+        protected static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
         protected static T Get<T>(string name) => Find(name).GetComponent<T>();
     }
