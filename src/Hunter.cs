@@ -174,7 +174,7 @@ public class Hunter : MonoBehaviour
             col.gameObject.GetComponent<Player.PlayerController>().KillMyself(true);
             print("f player");
         }
-        if(col.gameObject.layer == _wallLayer){
+        if(col.gameObject.layer == _wallLayer && _state == (int)State.Attack){
             PrepareAgain();
         }
         if(col.gameObject.layer == _punchLayer){

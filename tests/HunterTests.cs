@@ -47,5 +47,13 @@ namespace Tests
             Assert.Equal(Vector2.zero, hunter.GetComponent<Rigidbody2D>().velocity);
             Assert.Contains("heatcrab", output);
         }
+
+        [Fact]
+        public void HunterSpawnedAgainstAWallStillLooks()
+        {
+            Load("Level1");
+            Find("Hunter").transform.position = new Vector3(-11.5f, 0, 0);
+            Assert.Contains("heatcrab", Output("move -1 0", "wait 150"));
+        }
     }
 }

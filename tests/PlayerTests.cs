@@ -115,6 +115,13 @@ namespace Tests
             timer.Update();
             Assert.True(timer.Finished);
             Assert.Equal(1, finished);
+            timer.OnTimerFinish.AddListener(timer.Run);
+            timer.Run();
+            timer.Update();
+            timer.Update();
+            timer.Update();
+            timer.Update();
+            Assert.Equal(3, finished);
         }
     }
 }

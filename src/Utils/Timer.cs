@@ -44,8 +44,8 @@ namespace Utils
             if (_elapsedTime < _waitTime)
                 return;
 
-            OnTimerFinish.Invoke();
             _running = false;
+            OnTimerFinish.Invoke();
         }
 
         public void Run()
