@@ -34,12 +34,10 @@ namespace Tweens
         {
             // Cubic Bezier: t = 0 gives point 0, t = 1 gives point 3, and points 1 and 2 only
             // shape the curve.
-            Vector2 returnPosition = Mathf.Pow(1 - tParam, 3) * controlPoints[0].position +
-                                     3 * Mathf.Pow(1 - tParam, 2) * tParam * controlPoints[1].position +
-                                     3 * (1 - tParam) * Mathf.Pow(tParam, 2) * controlPoints[2].position +
-                                     Mathf.Pow(tParam, 3) * controlPoints[3].position;
-
-            return returnPosition;
+            return Mathf.Pow(1 - tParam, 3) * controlPoints[0].position +
+                   3 * Mathf.Pow(1 - tParam, 2) * tParam * controlPoints[1].position +
+                   3 * (1 - tParam) * Mathf.Pow(tParam, 2) * controlPoints[2].position +
+                   Mathf.Pow(tParam, 3) * controlPoints[3].position;
         }
     }
 }
